@@ -63,7 +63,7 @@ namespace DirForm
                             frmList.menuEventHandler = new EventHandler(Main_mnuItems_Click);
 
                             frmList.toolbarButtonClickEventHandler = new ToolBarButtonClickEventHandler(Main_tbFile_ButtonClick);
-                            frmList1.MenuItemsTexts =  Public.M_LAN == "V" ? "&Duyệt,&Bỏ duyệt,&Chi &tiết,%Làm mới,-,Thoát &ra" : "&Approve,&Un Approve,&Detail,&Refresh,-,&Exit";
+                            frmList1.MenuItemsTexts =  Public.M_LAN == "V" ? "&Duyệt,&Bỏ duyệt,&Chi &tiết,&Làm mới,-,Thoát &ra" : "&Approve,&Un Approve,&Detail,&Refresh,-,&Exit";
 
                             // The shortcut codes line up one to one with the menu texts above; the
                             // separator has 0.
@@ -80,7 +80,7 @@ namespace DirForm
                             // The user name is read once here and stamped as approver on every
                             // approval and withdrawal in this session.
                             _username = Public.Get_String(Sql.GetValue(Public.cn, "userinfo", "user_name", "user_id = " + Session.CurrUserId)); 
-                            frmList1.Show();
+                            Application.Run(frmList1);
                         }
                         
                     // Thoat ket noi

@@ -8,6 +8,7 @@ using C1.Win.C1Input;
 using C1.Win.C1List;
 using FA.Global;
 using FA.Form;
+using LookUplib;
 
 namespace DirForm
 {
