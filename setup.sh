@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 need=""
-for p in mono-complete xvfb postgresql; do
+for p in mono-complete xvfb xauth postgresql; do
     dpkg -s $p >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
