@@ -148,7 +148,7 @@ public class Tests : IDisposable
     {
         Run(null, null);
         Assert.False(listShown);
-        Run(f => Assert.Equal("CTY1", f.txtMa_dvcs.Value), null, "wrong", "admin");
+        Run(f => Assert.Equal("Lọc lệnh sản xuất CTY1 Công ty 1", f.Text + " " + f.txtMa_dvcs.Value + " " + ((FALabel)Field(f, "lblTen_dvcs")).Value), null, "wrong", "admin");
         Assert.Equal(new[] { "Sai tên đăng nhập hoặc mật khẩu!" }, messages);
         Assert.True(listShown);
         Assert.Equal(Db("SELECT user_id FROM userinfo WHERE user_name = 'admin'"), Session.CurrUserId);
@@ -175,11 +175,15 @@ public class Tests : IDisposable
     }
 
     [Fact]
-    public void FilterAllAndEmptyDatesAddNoConditionAndQuoteStaysInLiteral()
+    public void FilterAllAndEmptyDatesAddNoConditionQuoteStaysInLiteralUnknownUnitIsSaid()
     {
-        Run(f => f.txtMa_dvcs.Value = "TE'ST", null, "admin");
+        Run(f =>
+        {
+            f.txtMa_dvcs.Value = "TE'ST";
+            typeof(Control).GetMethod("OnLeave", Any).Invoke(f.txtMa_dvcs, new object[] { EventArgs.Empty });
+        }, null, "admin");
         Assert.Equal("1 = 1 AND ma_dvcs = 'TE''ST' AND status = '2'", DirForm.DirForm.strWhere);
-        Assert.Empty(messages);
+        Assert.Equal(new[] { "Không có mã TE'ST" }, messages);
     }
 
     [Fact]
@@ -246,8 +250,9 @@ public class Tests : IDisposable
                 frmList.FormList.cm.Position = i;
                 seen.Add(frmList.drv["stt_rec"] + " " + string.Join(",", DirForm.DirForm.dvCt.Cast<DataRowView>().Select(r => r["so_luong"])));
             }
+            seen.Add(frmList.FormList.grdLookUp.Cols["so_ct"].Caption + " " + frmList.FormList.grdLookUp.Cols["stt_rec"].Visible);
         }, "admin");
-        Assert.Equal(new[] { "T2 3", "T1 5,7" }, seen);
+        Assert.Equal(new[] { "T2 3", "T1 5,7", "Số LSX False" }, seen);
         Assert.Empty(messages);
     }
 
