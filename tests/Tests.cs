@@ -74,6 +74,12 @@ public class Tests : IDisposable
 
     static void Menu(int index) { Call("Main_mnuItems_Click", frmList.FormList.Menu.MenuItems[index], EventArgs.Empty); }
 
+    static void Toolbar(int index)
+    {
+        ToolBar bar = frmList.FormList.Controls.OfType<ToolBar>().First();
+        typeof(ToolBar).GetMethod("OnButtonClick", Any).Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(bar.Buttons[index]) });
+    }
+
     static void Key(Keys keys) { Call("grdKeyup", frmList.FormList.grdLookUp, new KeyEventArgs(keys)); }
 
     static string Ticks() { return string.Join(",", frmList.dv.Cast<DataRowView>().Select(r => r["app_yn"])); }
@@ -206,7 +212,7 @@ public class Tests : IDisposable
         // A limited read takes the lines of the headers read only.
         bo.First = 1;
         ds = bo.ReadData();
-        Assert.Equal(new[] { "T3" }, ds.Tables["ct87sp"].Rows.Cast<DataRow>().Select(r => r["stt_rec"]).Distinct());
+        Assert.Equal(new[] { "T3", "T3" }, new[] { "ph87", "ct87sp" }.Select(t => string.Join(",", ds.Tables[t].Rows.Cast<DataRow>().Select(r => r["stt_rec"]).Distinct())));
 
         DirForm.DirForm.strWhere = "1 = 1 AND no_such_column = 1";
         bo.ReadData();
@@ -286,7 +292,7 @@ public class Tests : IDisposable
         }, () =>
         {
             Key(Keys.Space);
-            Menu(1);
+            Toolbar(1);
         }, "admin");
         Assert.Equal(new[] { "Đã thực hiện xong!" }, messages);
         Assert.Equal("2 0 admin", Db("SELECT status || ' ' || app_yn || ' ' || nguoi_duyet FROM ph87 WHERE stt_rec = 'T1'"));
