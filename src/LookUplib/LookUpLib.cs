@@ -11,14 +11,12 @@ namespace LookUplib
     {
         private FATextBox textBox;
         private FALabel nameLabel;
-        private bool required;
         private string table, key;
 
         public LookUpLib(FATextBox textBox, FALabel nameLabel, bool required, bool showName, string table)
         {
             this.textBox = textBox;
             this.nameLabel = showName ? nameLabel : null;
-            this.required = required;
             this.table = table;
             key = table.Substring(2);
             textBox.Leave += delegate { LookUp(true); };
@@ -36,7 +34,7 @@ namespace LookUplib
                     name = cmd.ExecuteScalar();
                 }
             if (nameLabel != null) nameLabel.Value = Public.Get_String(name);
-            if (say && name == null && (code != "" || required))
+            if (say && name == null && code != "")
                 Msg.Alert((Public.M_LAN == "V" ? "Không có mã " : "Unknown code ") + code);
         }
     }

@@ -21,7 +21,7 @@ namespace FA.Data
         // Adds a looked-up column for each field: the value from table (as alias) whose keys equal
         // baseTable's baseKeys pairwise, and where when given. Only the first match is taken, so a
         // lookup never multiplies the rows read; a row without a match keeps an empty value, so every
-        // lookup is outer. order picks the first match when given.
+        // lookup is outer.
         public void SetDataRelation(string fields, string asFields, string table, string keys, string alias, string baseKeys, string baseTable, string where, string order, bool outer)
         {
             string[] f = fields.Split(','), a = asFields.Split(','), k = keys.Split(','), b = baseKeys.Split(',');
@@ -31,8 +31,7 @@ namespace FA.Data
             if (!String.IsNullOrEmpty(where))
                 cond += " AND " + where;
             for (int i = 0; i < f.Length; i++)
-                lookups += ", (SELECT " + alias + "." + f[i].Trim() + " FROM " + table + " " + alias + " WHERE " + cond
-                    + (String.IsNullOrEmpty(order) ? "" : " ORDER BY " + order) + " LIMIT 1) AS " + a[i].Trim();
+                lookups += ", (SELECT " + alias + "." + f[i].Trim() + " FROM " + table + " " + alias + " WHERE " + cond + " LIMIT 1) AS " + a[i].Trim();
         }
 
         public DataTable ReadData()
