@@ -67,7 +67,7 @@ namespace DirForm
 
                             // The shortcut codes line up one to one with the menu texts above; the
                             // separator has 0.
-                            frmList1.MenuItemsShortCuts = "121,131193,114,114,0,131187";
+                            frmList1.MenuItemsShortCuts = "121,131193,114,116,0,131187";
 
                             frmList1.MenuItemsPics = "program.bmp,delete.bmp,detail.bmp,Refresh.bmp,print.bmp,close.bmp";
                             frmList1.SetSecurity = false;
@@ -234,8 +234,8 @@ namespace DirForm
             dtCt = frmList.ds.Tables["ct87sp"];
             gridLooUp1.SetDataBinding(dvCt, null);
             gridLooUp1.SetGridDefine("Mfctpd1app");
-            // The handler is attached again on every refresh, so after n refreshes a position
-            // change runs the filter n+1 times. The result is the same, only repeated.
+            // frmList.Refresh binds a new view with a new CurrencyManager, so the handler is
+            // attached once to each.
             frmList.FormList.cm.PositionChanged += new EventHandler(cm_PositionChanged);
             if (frmList.FormList.cm.Count > 0)
                 frmList.FormList.cm.Position = 0;
@@ -411,9 +411,9 @@ namespace DirForm
         {
             string AppID = "", strArguments;
 
-            // The detail program gets the arguments "PD1 <stt_rec>" and runs only if mfctpd1.exe
-            // is in the application folder; otherwise nothing happens.
-            if (frmList.drv["stt_rec"] == null) return;
+            // The detail program gets the arguments "PD1 <stt_rec>" and runs only if there is a
+            // current order and mfctpd1.exe is in the application folder; otherwise nothing happens.
+            if (frmList.drv == null || Public.Get_String(frmList.drv["stt_rec"]) == "") return;
             else
             {
                 AppID = "mfctpd1.exe";
@@ -496,6 +496,7 @@ namespace DirForm
         {
             // Edits are made inside an edit on the current row view; rows other than the current
             // one are written straight through the view.
+            if (frmList.drv == null) return;
             frmList.drv.BeginEdit();
             int m = frmList.dv.Count - 1;
             for (int i = 0; i <= m; i++)
@@ -507,6 +508,7 @@ namespace DirForm
         }
         private static void SelectRow()
         {
+            if (frmList.drv == null) return;
             frmList.drv.BeginEdit();
 
             // Any value other than 1, including an empty value, counts as unticked and becomes 1.
