@@ -21,7 +21,7 @@ namespace DirForm
 	public class DirForm
 	{
 		#region Declare variables
-		public static FAGrid gridLooUp1;
+		public static FAGrid grdLookUp2;
         public static FA.Form.Control.FATextBox textbox1;
         public static DataView dvCt;
         public static DataTable dtCt;
@@ -56,7 +56,7 @@ namespace DirForm
                         DialogResult dial = frm.ShowDialog();
                         if (dial == DialogResult.OK)
                         {
-                            Mfctpd1 sup = new Mfctpd1();
+                            Mfctpd1 bo = new Mfctpd1();
                             
                             FA.Form.frmList frmList1 = new FA.Form.frmList();
 
@@ -72,7 +72,7 @@ namespace DirForm
                             frmList1.MenuItemsPics = "program.bmp,delete.bmp,detail.bmp,Refresh.bmp,print.bmp,close.bmp";
                             frmList1.SetSecurity = false;
 
-                            frmList.boObject = sup;
+                            frmList.boObject = bo;
                             frmList.FormList = frmList1;
                             frmList.FormList.Load += new EventHandler(FormList_Load);
                             frmList.FormList.grdLookUp.KeyUp+= new KeyEventHandler(grdKeyup);
@@ -123,22 +123,22 @@ namespace DirForm
             frmList.FormList.grdLookUp.Size = new Size(frmList.FormList.Size.Width - 8, (frmList.FormList.Size.Height-100)/2);
             frmList.FormList.grdLookUp.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             //Thêm grdLookUp2 = Sản phẩm
-            gridLooUp1 = new FAGrid();
-            gridLooUp1.Location = new Point(0, frmList.FormList.grdLookUp.Size.Height + 25);
-            gridLooUp1.Size = frmList.FormList.grdLookUp.Size;
-            gridLooUp1.AutoResize = false;
-            gridLooUp1.AllowEditing = true;
-            frmList.FormList.Controls.Add(gridLooUp1);
-            //Load dvCt vào gridLooUp1
-            gridLooUp1.SetDataBinding(dvCt, null);
-            gridLooUp1.SetGridDefine("Mfctpd1app");
+            grdLookUp2 = new FAGrid();
+            grdLookUp2.Location = new Point(0, frmList.FormList.grdLookUp.Size.Height + 25);
+            grdLookUp2.Size = frmList.FormList.grdLookUp.Size;
+            grdLookUp2.AutoResize = false;
+            grdLookUp2.AllowEditing = true;
+            frmList.FormList.Controls.Add(grdLookUp2);
+            //Load dvCt vào grdLookUp2
+            grdLookUp2.SetDataBinding(dvCt, null);
+            grdLookUp2.SetGridDefine("Mfctpd1app");
 
             // Columns 0 and 1 are skipped. Of the rest, only SL_DUYET stays editable, compared
             // case-insensitively.
-            for (int i = 2; i <= gridLooUp1.Cols.Count - 1; i++)
+            for (int i = 2; i <= grdLookUp2.Cols.Count - 1; i++)
             {
-                if (String.Compare(gridLooUp1.Cols[i].Name.ToUpper(), "SL_DUYET") != 0)
-                    gridLooUp1.Cols[i].AllowEditing = false;
+                if (String.Compare(grdLookUp2.Cols[i].Name.ToUpper(), "SL_DUYET") != 0)
+                    grdLookUp2.Cols[i].AllowEditing = false;
             }
             // Each header row change filters the line grid to the lines whose stt_rec matches the
             // current order.
@@ -232,8 +232,8 @@ namespace DirForm
             // rebuilt against the new table.
             dvCt = new DataView(frmList.ds.Tables["ct87sp"]);
             dtCt = frmList.ds.Tables["ct87sp"];
-            gridLooUp1.SetDataBinding(dvCt, null);
-            gridLooUp1.SetGridDefine("Mfctpd1app");
+            grdLookUp2.SetDataBinding(dvCt, null);
+            grdLookUp2.SetGridDefine("Mfctpd1app");
             // frmList.Refresh binds a new view with a new CurrencyManager, so the handler is
             // attached once to each.
             frmList.FormList.cm.PositionChanged += new EventHandler(cm_PositionChanged);
@@ -272,28 +272,28 @@ namespace DirForm
                     // Each count looks only at detail lines whose header status is not '0', so
                     // only documents with a header status other than '0' block the change.
                     string sql = "SELECT COUNT(1) FROM ct84 WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM ph84 WHERE status <> '0')";
-                    int i = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                    int issueCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
                     sql = "SELECT COUNT(1) FROM cttksx WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM phtksx WHERE status <> '0')";
-                    int f = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                    int reportCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
                     sql = "SELECT COUNT(1) FROM ct74 WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM ph74 WHERE status <> '0')";
-                    int h = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                    int receiptCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
                     // All three counts are taken before any check, so a blocked order still costs
                     // three queries. Stock issue is checked first, then production report, then
                     // receipt, and the first hit ends the batch.
-                    if (i > 0)
+                    if (issueCount > 0)
                     {
                         Msg.Alert("LSX đã xuất kho.  Không thực hiện được!");
                         return;
                     }
-                    if (f > 0)
+                    if (reportCount > 0)
                     {
                         Msg.Alert("LSX đã làm TK SX.  Không thực hiện được!");
                         return;
                     }
-                    if (h > 0)
+                    if (receiptCount > 0)
                     {
                         Msg.Alert("LSX đã làm phiếu nhập kho.  Không thực hiện được!");
                         return;
@@ -301,9 +301,9 @@ namespace DirForm
                     // The app_yn written back is the tick value, which the filter above makes 1.
                     // Status becomes '3', and approver, date and time are stamped with the
                     // logged-in user name read at startup.
-                    string update_ph2 = "UPDATE ph87 SET app_yn = " + Public.Get_Int(drvp87["app_yn"]) + ", status = '3', nguoi_duyet = '" + SqlQuote(_username) + "', ngay_duyet = '" + Public.Convert_to_en_US(DateTime.Now) + "', gio_duyet  = '" + DateTime.Now.ToShortTimeString() + "'";
-                    update_ph2 += " WHERE stt_rec = '" + SqlQuote(stt_rec) + "'";
-                    Sql.SQLExecuteNonQuery(Public.cn, update_ph2);
+                    string update_ph87 = "UPDATE ph87 SET app_yn = " + Public.Get_Int(drvp87["app_yn"]) + ", status = '3', nguoi_duyet = '" + SqlQuote(_username) + "', ngay_duyet = '" + Public.Convert_to_en_US(DateTime.Now) + "', gio_duyet  = '" + DateTime.Now.ToShortTimeString() + "'";
+                    update_ph87 += " WHERE stt_rec = '" + SqlQuote(stt_rec) + "'";
+                    Sql.SQLExecuteNonQuery(Public.cn, update_ph87);
                     // postpd runs right after the header update on the same connection, so it sees
                     // the new status; the statements are separate and not wrapped in a
                     // transaction.
@@ -329,7 +329,7 @@ namespace DirForm
                 // With no orders left in the list, the product-line grid is emptied by a filter
                 // that matches no row, so it cannot show lines of an order that is gone.
                 dvCt.RowFilter = "1 = 0";
-                gridLooUp1.Refresh();
+                grdLookUp2.Refresh();
             }
         }
         private static void Huy_duyet()
@@ -355,35 +355,35 @@ namespace DirForm
                         }
 
                         string sql = "SELECT COUNT(1) FROM ct84 WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM ph84 WHERE status <> '0')";
-                        int i = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                        int issueCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
                         sql = "SELECT COUNT(1) FROM cttksx WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM phtksx WHERE status <> '0')";
-                        int f = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                        int reportCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
                         sql = "SELECT COUNT(1) FROM ct74 WHERE stt_rec_pd1 = '" + SqlQuote(stt_rec) + "' AND stt_rec IN(SELECT stt_rec FROM ph74 WHERE status <> '0')";
-                        int h = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
+                        int receiptCount = Public.Get_Int(Sql.SQLExecuteScalar(Public.cn, sql));
 
-                        if (i > 0)
+                        if (issueCount > 0)
                         {
                             Msg.Alert("LSX đã xuất kho.  Không thực hiện được!");
                             return;
                         }
-                        if (f > 0)
+                        if (reportCount > 0)
                         {
                             Msg.Alert("LSX đã làm TK SX.  Không thực hiện được!");
                             return;
                         }
-                        if (h > 0)
+                        if (receiptCount > 0)
                         {
                             Msg.Alert("LSX đã làm phiếu nhập kho.  Không thực hiện được!");
                             return;
                         }
                         // Withdrawal sets status '2' and clears app_yn, but still overwrites the
                         // approver, date and time with the current user and moment.
-                        string update_ph2 = "UPDATE ph87 SET app_yn = 0, status = '2', nguoi_duyet = '" + SqlQuote(_username) + "', ngay_duyet = '" + Public.Convert_to_en_US(DateTime.Now) + "', gio_duyet  = '" + DateTime.Now.ToShortTimeString() + "'";
-                        update_ph2 += " WHERE stt_rec = '" + SqlQuote(stt_rec) + "'";
+                        string update_ph87 = "UPDATE ph87 SET app_yn = 0, status = '2', nguoi_duyet = '" + SqlQuote(_username) + "', ngay_duyet = '" + Public.Convert_to_en_US(DateTime.Now) + "', gio_duyet  = '" + DateTime.Now.ToShortTimeString() + "'";
+                        update_ph87 += " WHERE stt_rec = '" + SqlQuote(stt_rec) + "'";
 
-                        Sql.SQLExecuteNonQuery(Public.cn, update_ph2);
+                        Sql.SQLExecuteNonQuery(Public.cn, update_ph87);
                         Sql.SQLExecute(Public.cn, String.Format("SELECT postpd('{0}')", SqlQuote(stt_rec)));
                     }
                     catch (Exception ex)
@@ -401,7 +401,7 @@ namespace DirForm
             else
             {
                 dvCt.RowFilter = "1=0";
-                gridLooUp1.Refresh();
+                grdLookUp2.Refresh();
             }
         }
         #endregion
@@ -420,11 +420,11 @@ namespace DirForm
                 strArguments = string.Format("PD1 {0}", Public.Get_String(frmList.drv["stt_rec"]));
                 if (Public.FileExists(Public.AppPath + AppID))
                 {
-                    Process Objreport = new Process();
-                    Objreport.StartInfo.FileName = Public.AppPath + AppID;
-                    Objreport.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-                    Objreport.StartInfo.Arguments = strArguments;
-                    Objreport.Start();
+                    Process detailProcess = new Process();
+                    detailProcess.StartInfo.FileName = Public.AppPath + AppID;
+                    detailProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                    detailProcess.StartInfo.Arguments = strArguments;
+                    detailProcess.Start();
                 }
             }
         }
@@ -475,7 +475,7 @@ namespace DirForm
                 SelectRows(0);
             }
             frmList.FormList.grdLookUp.Refresh();
-            gridLooUp1.Refresh();
+            grdLookUp2.Refresh();
         }
         private static void grdMouseClick(object sender, MouseEventArgs e)
         {
@@ -490,7 +490,7 @@ namespace DirForm
             }
 
             frmList.FormList.grdLookUp.Refresh();
-            gridLooUp1.Refresh();
+            grdLookUp2.Refresh();
         }
         private static void SelectRows(int lType)
         {
