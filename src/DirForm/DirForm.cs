@@ -53,8 +53,7 @@ namespace DirForm
                     FA.Global.Message.InitMessage(Public.SysID);
                         frmFilter frm = new frmFilter();
                         frm.Text = FA.Global.Message.Str("001");
-                        DialogResult dial = frm.ShowDialog();
-                        if (dial == DialogResult.OK)
+                        if (frm.ShowDialog() == DialogResult.OK)
                         {
                             Mfctpd1 bo = new Mfctpd1();
                             
@@ -157,7 +156,6 @@ namespace DirForm
         private static void grdLookup_BeforeEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         {
             frmList.FormList.grdLookUp.Cols["status"].AllowEditing = false;
-            DataRowView drv = frmList.FormList.grdLookUp.Rows[e.Row].DataSource as DataRowView;
         }
         public static void cm_PositionChanged(Object sender, EventArgs e)
         {
@@ -199,10 +197,9 @@ namespace DirForm
 
         private static void Main_tbFile_ButtonClick(object sender, ToolBarButtonClickEventArgs e)
         {
-            ToolBarButton toolBarButton = e.Button;
             // Toolbar buttons are matched by image index, which follows the same order as
             // MenuItemsPics.
-            switch (toolBarButton.ImageIndex)
+            switch (e.Button.ImageIndex)
             {
 
                 case 0:
@@ -502,7 +499,6 @@ namespace DirForm
             for (int i = 0; i <= m; i++)
             {
                 frmList.dv[i]["app_yn"] = lType;
-                string stt_rec = Public.Get_String(frmList.dv[i]["stt_rec"]);
             }
             frmList.drv.EndEdit();
         }

@@ -9,7 +9,6 @@ namespace C1.Win.C1FlexGrid
         public bool AutoResize { get; set; }
         public bool AllowEditing { get { return !ReadOnly; } set { ReadOnly = !value; } }
         public ColumnCollection Cols { get { return new ColumnCollection(this); } }
-        public new RowCollection Rows { get { return new RowCollection(this); } }
         // Index of the current column.
         public int Col { get { return CurrentCell == null ? 0 : CurrentCell.ColumnIndex; } }
 
@@ -29,10 +28,10 @@ namespace C1.Win.C1FlexGrid
         // Makes the cell current, or the first visible cell right of it when it is hidden.
         public void Select(int row, int col)
         {
-            for (; row < base.Rows.Count && col < Columns.Count; col++)
+            for (; row < Rows.Count && col < Columns.Count; col++)
                 if (Columns[col].Visible)
                 {
-                    CurrentCell = base.Rows[row].Cells[col];
+                    CurrentCell = Rows[row].Cells[col];
                     return;
                 }
         }
@@ -56,18 +55,6 @@ namespace C1.Win.C1FlexGrid
         public int Count { get { return g.Columns.Count; } }
         public Column this[int i] { get { return new Column(g.Columns[i]); } }
         public Column this[string name] { get { return new Column(g.Columns[name]); } }
-    }
-
-    public class Row
-    {
-        public object DataSource;
-    }
-
-    public class RowCollection
-    {
-        private DataGridView g;
-        public RowCollection(DataGridView g) { this.g = g; }
-        public Row this[int i] { get { return new Row { DataSource = g.Rows[i].DataBoundItem }; } }
     }
 
     public class RowColEventArgs : System.EventArgs
