@@ -15,7 +15,7 @@ namespace DirForm
     public class frmFilter : Form
     {
         private FA.Form.Control.FAButton btnOk;
-        private FA.Form.Control.FATabControl tabBanggia;
+        private FA.Form.Control.FATabControl tabMain;
         private System.Windows.Forms.TabPage tabFilter;
         private FA.Form.Control.FALabel faLabel1;
         private FA.Form.Control.FADateTime txtNgay_ct2;
@@ -126,7 +126,7 @@ namespace DirForm
             C1.Win.C1List.Style style15 = new C1.Win.C1List.Style();
             C1.Win.C1List.Style style16 = new C1.Win.C1List.Style();
             this.btnOk = new FA.Form.Control.FAButton();
-            this.tabBanggia = new FA.Form.Control.FATabControl();
+            this.tabMain = new FA.Form.Control.FATabControl();
             this.tabFilter = new System.Windows.Forms.TabPage();
             this.txtStatus = new FA.Form.Control.FACombo();
             this.txtMa_dvcs = new FA.Form.Control.FATextBox();
@@ -138,7 +138,7 @@ namespace DirForm
             this.txtNgay_ct1 = new FA.Form.Control.FADateTime();
             this.txtMa_gd = new FA.Form.Control.FACombo();
             this.faLabel2 = new FA.Form.Control.FALabel();
-            this.tabBanggia.SuspendLayout();
+            this.tabMain.SuspendLayout();
             this.tabFilter.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtStatus)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtMa_dvcs)).BeginInit();
@@ -164,15 +164,15 @@ namespace DirForm
             this.btnOk.Text = "&Nhan";
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
-            // tabBanggia
+            // tabMain
             // 
-            this.tabBanggia.Controls.Add(this.tabFilter);
-            this.tabBanggia.Location = new System.Drawing.Point(0, 2);
-            this.tabBanggia.Name = "tabBanggia";
-            this.tabBanggia.SelectedIndex = 0;
-            this.tabBanggia.Size = new System.Drawing.Size(472, 140);
-            this.tabBanggia.TabIndex = 0;
-            this.tabBanggia.Tag = "#L=204#";
+            this.tabMain.Controls.Add(this.tabFilter);
+            this.tabMain.Location = new System.Drawing.Point(0, 2);
+            this.tabMain.Name = "tabMain";
+            this.tabMain.SelectedIndex = 0;
+            this.tabMain.Size = new System.Drawing.Size(472, 140);
+            this.tabMain.TabIndex = 0;
+            this.tabMain.Tag = "#L=204#";
             // 
             // tabFilter
             // 
@@ -388,7 +388,7 @@ namespace DirForm
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(475, 182);
-            this.Controls.Add(this.tabBanggia);
+            this.Controls.Add(this.tabMain);
             this.Controls.Add(this.btnOk);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmFilter";
@@ -396,7 +396,7 @@ namespace DirForm
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "frmFilter";
             this.Load += new System.EventHandler(this.frmFilter_Load);
-            this.tabBanggia.ResumeLayout(false);
+            this.tabMain.ResumeLayout(false);
             this.tabFilter.ResumeLayout(false);
             this.tabFilter.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtStatus)).EndInit();
